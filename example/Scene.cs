@@ -79,7 +79,8 @@ public class Scene
 
     public void Wait(float seconds)
     {
-        for (int frame = 0; frame < Math.Round(seconds / FrameTime); frame++)
+        int frames = (int)Math.Round(seconds / FrameTime);
+        for (int frame = 0; frame < frames; frame++)
         {
             Call(simulation, "Update");
             Call(cameraFollow, "LateUpdate");
