@@ -116,18 +116,18 @@ public class SimulationController : MonoBehaviour
         float g = 9.81f; // Ускорение свободного падения
         float radAngle = angle * Mathf.Deg2Rad; // Перевод градусов в радианы
 
-        float vx0 = acceleration * Mathf.Sin(radAngle); // Начальная скорость по Z
-        float vy0 = acceleration * Mathf.Cos(radAngle); // Начальная скорость по X
+        float vz0 = acceleration * Mathf.Sin(radAngle); // Начальная скорость по Z
+        float vx0 = acceleration * Mathf.Cos(radAngle); // Начальная скорость по X
 
         // Вычисляем время полета до приземления
-        float flightTime = (vx0 + Mathf.Sqrt(vx0 * vx0 + 2 * g * height)) / g;
+        float flightTime = (vz0 + Mathf.Sqrt(vz0 * vz0 + 2 * g * height)) / g;
 
         if (elapsedTime >= flightTime)
         {
             // Объект приземлился
-            float finalDistance = vy0 * flightTime; // Дальность по X (вдоль земли)
-            float finalVerticalVelocity = vx0 - g * flightTime; // Скорость по Z в момент приземления
-            float finalSpeed = Mathf.Sqrt(vy0 * vy0 + finalVerticalVelocity * finalVerticalVelocity);
+            float finalDistance = vx0 * flightTime; // Дальность по X (вдоль земли)
+            float finalVerticalVelocity = vz0 - g * flightTime; // Скорость по Z в момент приземления
+            float finalSpeed = Mathf.Sqrt(vx0 * vx0 + finalVerticalVelocity * finalVerticalVelocity);
             float averageSpeed = finalDistance / flightTime;
 
             // Обновляем информацию с форматированием единиц измерения
@@ -143,8 +143,8 @@ public class SimulationController : MonoBehaviour
         else
         {
             // Объект в полете
-            float x = vy0 * elapsedTime; // Горизонтальное смещение (вдоль оси X)
-            float z = height + vx0 * elapsedTime - 0.5f * g * elapsedTime * elapsedTime; // Вертикальное смещение (вдоль оси Z)
+            float x = vx0 * elapsedTime; // Горизонтальное смещение (вдоль оси X)
+            float z = height + vz0 * elapsedTime - 0.5f * g * elapsedTime * elapsedTime; // Вертикальное смещение (вдоль оси Z)
             movingObject.transform.position = new Vector3(x, z >= 0 ? z : 0, 0); // Не даем объекту упасть ниже земли
         }
     }
