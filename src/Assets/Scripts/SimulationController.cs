@@ -194,21 +194,21 @@ public class SimulationController : MonoBehaviour
                 rb.isKinematic = false;
 
                 // Финальные вычисления
-                float finalHorizontalDisplacement = ax * totalFlightTime;
-                float finalVerticalDisplacement = ay * totalFlightTime; // Вертикальная составляющая
+                float finalHorizontalVelocity = ax * totalFlightTime;
+                float finalVerticalVelocity = ay * totalFlightTime; // Вертикальная составляющая
 
                 // Средняя скорость и скорость приземления
                 float finalDistance = Mathf.Abs(0.5f * ax * totalFlightTime * totalFlightTime);
-                float finalSpeed = Mathf.Sqrt(finalHorizontalDisplacement * finalHorizontalDisplacement +
-                                              finalVerticalDisplacement * finalVerticalDisplacement);
+                float finalSpeed = Mathf.Sqrt(finalHorizontalVelocity * finalHorizontalVelocity +
+                                              finalVerticalVelocity * finalVerticalVelocity);
                 float averageSpeed = finalDistance / totalFlightTime;
 
                 // Устанавливаем скорость объекта
-                rb.velocity = new Vector3(finalHorizontalDisplacement, 0, 0);
+                rb.velocity = new Vector3(finalHorizontalVelocity, 0, 0);
 
                 // Добавляем вращение
                 float rotationSpeed = 10f; // Скорость вращения
-                rb.angularVelocity = new Vector3(0, 0, Mathf.Sign(finalHorizontalDisplacement) * rotationSpeed);
+                rb.angularVelocity = new Vector3(0, 0, Mathf.Sign(finalHorizontalVelocity) * rotationSpeed);
 
                 // Вывод информации
                 currentInfoText.text = $"Задание 3:\n" +
