@@ -103,9 +103,7 @@ public class SimulationController : MonoBehaviour
         if (z <= 0)
         {
             movingObject.transform.position = new Vector3(x, 0, 0);
-            float finalDistance = x;
-            float finalTime = elapsedTime;
-            currentInfoText.text = $"Задание 1:\nВремя полёта: {finalTime:F2} с\nДальность: {finalDistance:F2} м";
+            currentInfoText.text = $"Задание 1:\nВремя полёта: {elapsedTime:F2} с\nДальность: {x:F2} м";
             isSimulating = false;
         }
     }
